@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class music : MonoBehaviour
+{
+    // Start is called before the first frame update
+    AudioSource musicc;
+    /// <summary>
+    /// Static, so it survives scene loads; the music object is kept across scenes.
+    /// </summary>
+    static bool musicplay = true;
+    void Start()
+    {
+        musicc = GetComponent<AudioSource>();
+        if (musicplay)
+            musicc.Play();
+        DontDestroyOnLoad(gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // After the first frame, later copies made by reloading the scene do not start the music
+        // again.
+        musicplay = false;
+    }
+}
