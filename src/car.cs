@@ -51,7 +51,8 @@ public class car : MonoBehaviour
                 rb.velocity *= -1;
             }
         }
-        // Re-arming this each frame keeps pushing the destroy 20 seconds past the latest frame.
+        // Called each frame, but the earliest scheduled destroy wins, so the car goes 20 seconds after
+        // its first frame.
         Destroy(gameObject, 20);
     }
 }

@@ -12,8 +12,8 @@ public class feet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Re-arming each frame leaves each kick hitbox alive for about 0.3 seconds after its
-        // latest frame.
+        // Called each frame, but the earliest scheduled destroy wins, so each kick hitbox goes about
+        // 0.3 seconds after its first frame.
         Destroy(gameObject, 0.3f);
     }
     private void OnTriggerEnter2D(Collider2D collision)
