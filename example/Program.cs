@@ -18,6 +18,7 @@ public static class Program
         UnityEngine.Random.InitState(1);
         Scenes.Register();
         SceneManager.LoadScene(0);
+        Engine.Step();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -64,7 +65,7 @@ public static class Program
         return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
-    // What a UI button does: a public method of the active scene's script.
+    // What a UI button does: a public method of the active scene's script, in a frame of its own.
     static bool Call(string[] target, object[] args)
     {
         var script = Engine.objects.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>()).FirstOrDefault(s => s.GetType().Name == target[0]);
@@ -72,6 +73,7 @@ public static class Program
         if (method == null || method.GetParameters().Length != args.Length)
             return false;
         method.Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
+        Engine.Step();
         return true;
     }
 

@@ -98,7 +98,7 @@ public static class Scenes
         var shop = Add<SkinManager>("SkinManager");
         shop.goldText = Ui<Text>("goldText", null);
         shop.apply = Ui<Button>("apply", null, typeof(Image));
-        shop.SkinGold = new[] { 0, 5, 10, 15 };
+        shop.SkinGold = new[] { 0, 2, 4, 6 };
         new GameObject("SkinPreviewer", typeof(Animator), typeof(SkinPreviewer));
     }
 
