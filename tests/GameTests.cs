@@ -209,11 +209,14 @@ public class GameTests
     public void GrandmaFollowsOneStepBehindToTheGoal()
     {
         Quiet();
-        var goal = Put(items.goal_prefab, 2.5f, -2.5f);
+        var goal = Put(items.goal_prefab, 2.5f, -1.5f);
         var grandma = Put(items.grandma_prefab, -1.5f, -2.5f);
         Engine.Run(0.3f);
         Press(KeyCode.RightArrow);
         Assert.Equal(new Vector3(-0.5f, -2.5f), grandma.transform.position);
+        Engine.Run(0.3f);
+        Press(KeyCode.RightArrow);
+        Assert.Equal(new Vector3(0.5f, -2.5f), grandma.transform.position);
         Engine.Run(0.3f);
         Press(KeyCode.RightArrow);
         Assert.Equal(goal.transform.position, grandma.transform.position);
