@@ -22,6 +22,7 @@ public static class Scenes
     {
         new GameObject("SceneController", typeof(SceneController));
         new GameObject("music", typeof(AudioSource), typeof(music));
+        Add<PlayerInfo>("PlayerInfo").goldText = Ui<Text>("goldText", null);
     }
 
     static void Game()
