@@ -24,7 +24,7 @@ public static class Program
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length > 0 && !Run(words))
-                Console.WriteLine("error: " + line);
+                Console.WriteLine("error: no such command, or no such method in this scene: " + line);
         }
     }
 
