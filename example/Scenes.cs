@@ -66,7 +66,8 @@ public static class Scenes
         items.helmet_prefab = Prefab("helmet", "helmet", typeof(Collider2D));
         items.police_prefab = Prefab("police", "police", typeof(Collider2D));
         items.grandma_prefab = Prefab("grandma", "grandma", typeof(Collider2D), typeof(grandma));
-        items.grandma_prefab.GetComponent<grandma>().xStep = items.grandma_prefab.GetComponent<grandma>().yStep = step;
+        var walker = items.grandma_prefab.GetComponent<grandma>();
+        walker.xStep = walker.yStep = step;
         items.goal_prefab = Prefab("goal", "goal");
         items.map = map.gameObject.GetComponentsInChildren<Transform>().Skip(1).ToArray();
         items.leastHelmetInt = 10;

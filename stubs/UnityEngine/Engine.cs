@@ -80,13 +80,17 @@ namespace UnityEngine
                         continue;
                     if (now.Add((a, b)) && !touching.Contains((a, b)))
                     {
-                        foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-                            Send(m, "OnTriggerEnter2D", b);
-                        foreach (var m in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-                            Send(m, "OnTriggerEnter2D", a);
+                        Enter(a.gameObject, b);
+                        Enter(b.gameObject, a);
                     }
                 }
             touching = now;
+        }
+
+        static void Enter(GameObject g, Collider2D other)
+        {
+            foreach (var m in g.components.OfType<MonoBehaviour>().ToList())
+                Send(m, "OnTriggerEnter2D", other);
         }
 
         static void Send(MonoBehaviour target, string message, params object[] args)
