@@ -12,15 +12,17 @@ public class music : MonoBehaviour
     {
         musicc = GetComponent<AudioSource>();
         if (musicplay)
+        {
             musicc.Play();
-        DontDestroyOnLoad(gameObject);
+            DontDestroyOnLoad(gameObject);
+        }
     }
 
     // Update is called once per frame
     void Update()
     {
         // After the first frame, later copies made by reloading the scene do not start the music
-        // again.
+        // again, and are not kept past their scene.
         musicplay = false;
     }
 }
