@@ -105,7 +105,8 @@ public class player : MonoBehaviour
             policed = true;
             // Picking police up again restarts the timer and replaces the old indicator with a new
             // one.
-            Destroy(policeCoolDownInd);
+            if (policeCoolDownInd)
+                Destroy(policeCoolDownInd.gameObject);
             Destroy(insideInd);
             policeCoolDownInd = Instantiate(policeCoolDownInd_prefab);
             policeCoolDownInd.rectTransform.SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>());
@@ -134,7 +135,7 @@ public class player : MonoBehaviour
             if (Time.timeSinceLevelLoad - policedStart > policedTime)
             {
                 policed = false;
-                Destroy(policeCoolDownInd);
+                Destroy(policeCoolDownInd.gameObject);
                 Destroy(insideInd);
             }
         }
