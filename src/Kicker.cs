@@ -33,24 +33,24 @@ public class Kicker : MonoBehaviour
             if (Time.timeSinceLevelLoad - lastKick > kickCoolDown)
             {
                 animator.SetTrigger("burst");
-                GameObject fobt;
+                GameObject foot;
                 // Four hitboxes land half a unit up, down, right and left; vertical ones turn 90
                 // degrees.
-                fobt = Instantiate(feet_prefab);
-                fobt.transform.position = player.transform.position + new Vector3(0.0f, 0.5f);
-                fobt.transform.rotation = Quaternion.Euler(0, 0, 90);
+                foot = Instantiate(feet_prefab);
+                foot.transform.position = player.transform.position + new Vector3(0.0f, 0.5f);
+                foot.transform.rotation = Quaternion.Euler(0, 0, 90);
 
-                fobt = Instantiate(feet_prefab);
-                fobt.transform.position = player.transform.position + new Vector3(0.0f, -0.5f);
-                fobt.transform.rotation = Quaternion.Euler(0, 0, 90);
+                foot = Instantiate(feet_prefab);
+                foot.transform.position = player.transform.position + new Vector3(0.0f, -0.5f);
+                foot.transform.rotation = Quaternion.Euler(0, 0, 90);
 
-                fobt = Instantiate(feet_prefab);
-                fobt.transform.position = player.transform.position + new Vector3(0.5f, 0.0f);
-                fobt.transform.rotation = Quaternion.Euler(0, 0, 0);
+                foot = Instantiate(feet_prefab);
+                foot.transform.position = player.transform.position + new Vector3(0.5f, 0.0f);
+                foot.transform.rotation = Quaternion.Euler(0, 0, 0);
 
-                fobt = Instantiate(feet_prefab);
-                fobt.transform.position = player.transform.position + new Vector3(-0.5f, 0.0f);
-                fobt.transform.rotation = Quaternion.Euler(0, 0, 0);
+                foot = Instantiate(feet_prefab);
+                foot.transform.position = player.transform.position + new Vector3(-0.5f, 0.0f);
+                foot.transform.rotation = Quaternion.Euler(0, 0, 0);
 
                 lastKick = Time.timeSinceLevelLoad;
             }
