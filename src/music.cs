@@ -3,17 +3,17 @@ using UnityEngine;
 public class music : MonoBehaviour
 {
     // Start is called before the first frame update
-    AudioSource musicc;
+    AudioSource audioSource;
     /// <summary>
     /// Static, so it survives scene loads; the music object is kept across scenes.
     /// </summary>
     static bool musicplay = true;
     void Start()
     {
-        musicc = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         if (musicplay)
         {
-            musicc.Play();
+            audioSource.Play();
             DontDestroyOnLoad(gameObject);
         }
     }
