@@ -3,7 +3,7 @@ using UnityEngine;
 public class car : MonoBehaviour
 {
     // Start is called before the first frame update
-    RaycastHit2D[] ray;
+    RaycastHit2D[] hits;
     Rigidbody2D rb;
     void Start()
     {
@@ -42,8 +42,8 @@ public class car : MonoBehaviour
     {
         // Casts along the travel direction, so a policed player anywhere ahead reverses the car
         // before contact.
-        ray = Physics2D.RaycastAll(transform.position, rb.velocity);
-        foreach(RaycastHit2D r in ray)
+        hits = Physics2D.RaycastAll(transform.position, rb.velocity);
+        foreach(RaycastHit2D r in hits)
         {
             var col = r.collider.gameObject;
             if (col.tag == "Player" && col.GetComponent<player>().getpoliced())
