@@ -62,20 +62,20 @@ public class itemSpawner : MonoBehaviour
                 {
                     bool isHorizontal = Random.value < 0.5f;
                     // Picks -1 or 1 for the side the pedestrian starts on.
-                    int a = Random.Range(0, 2) * 2 - 1;
+                    int startLane = Random.Range(0, 2) * 2 - 1;
                     grandma = Instantiate(grandma_prefab);
                     goal = Instantiate(goal_prefab);
                     float xPos, yPos;
                     if (isHorizontal)
                     {
                         xPos = xStart + Random.Range(0, 6) * xStep;
-                        // Gives row 6 for a = -1 and row -1 for a = 1, one step outside the 0..5
-                        // grid.
-                        yPos = yStart + (2.5f - 3.5f * a) * yStep;
+                        // Gives row 6 for startLane = -1 and row -1 for startLane = 1, one step
+                        // outside the 0..5 grid.
+                        yPos = yStart + (2.5f - 3.5f * startLane) * yStep;
                     }
                     else
                     {
-                        xPos = xStart + (2.5f - 3.5f * a) * xStep;
+                        xPos = xStart + (2.5f - 3.5f * startLane) * xStep;
                         yPos = yStart + Random.Range(0, 6) * yStep;
                     }
                     grandma.transform.position = new Vector3(xPos, yPos);
