@@ -107,7 +107,6 @@ public class player : MonoBehaviour
             // one.
             if (policeCoolDownInd)
                 Destroy(policeCoolDownInd.gameObject);
-            Destroy(insideInd);
             policeCoolDownInd = Instantiate(policeCoolDownInd_prefab);
             policeCoolDownInd.rectTransform.SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>());
             policeCoolDownInd.rectTransform.localPosition = new Vector3(800, 240);
@@ -136,7 +135,6 @@ public class player : MonoBehaviour
             {
                 policed = false;
                 Destroy(policeCoolDownInd.gameObject);
-                Destroy(insideInd);
             }
         }
     }
